@@ -1741,6 +1741,7 @@ namespace MIMOTestPlan
             this.loadStateButton.TabIndex = 104;
             this.loadStateButton.Text = "Load State";
             this.loadStateButton.UseVisualStyleBackColor = true;
+            this.loadStateButton.Click += new System.EventHandler(this.loadState);
             // 
             // MIMODemoProgram
             // 
@@ -2644,7 +2645,7 @@ namespace MIMOTestPlan
                     // The chassis is configured, set up and closed before any instrument session
                     // is opened below.
                     chassis.ConfigureChassis();
-                    chassis.SetupDevice(new ResponseLogger());
+                    chassis.SetupDevice(logger = new ResponseLogger());
                     if (!logger.Passed)
                     {
                         MessageBox.Show("Failure routing triggers on chassis: " + logger.ToString());
@@ -4075,11 +4076,11 @@ namespace MIMOTestPlan
         }
 
         /// <summary>
-        /// Also returns -999 for an index past the end of the list.
+        /// Also returns -999 for an index past the end of the list, or for -1 when nothing is selected.
         /// </summary>
         private double getWaveformFreq(int wfIdx, int chanIdx)
         {
-            if (waveforms.Count <= wfIdx)
+            if (wfIdx < 0 || waveforms.Count <= wfIdx)
             {
                 return -999;
             }
@@ -4140,6 +4141,14 @@ namespace MIMOTestPlan
             saveFileDialog1.InitialDirectory = Application.StartupPath;
             saveFileDialog1.ShowDialog();
             FormSerialisation.FormSerialisor.Serialise(this, saveFileDialog1.FileName);
+        }
+        private void loadState(object sender, EventArgs e)
+        {
+            openFileDialog1.Filter = "xml files (*.xml)|*.xml|All files (*.*)|*.*";
+            openFileDialog1.FileName = "";
+            openFileDialog1.InitialDirectory = Application.StartupPath;
+            openFileDialog1.ShowDialog();
+            loadGuiState(openFileDialog1.FileName);
         }
         /// <summary>
         /// The selections are cleared first, then Default.xml from the application folder is
