@@ -136,11 +136,9 @@ namespace Agilent.AgM938x.Interop
     public class VsgPXIResources : Part
     {
         public VsgPXIResources(Reporter owner) : base(owner) { }
-        public List<string> Hints { get; } = new List<string>();
 
         public void AddHint(string fromModel, string toModel, string use, AgM938xPXIResourceTypeEnum type, AgM938xPXIResourcesEnum resource)
         {
-            Hints.Add(use + ": " + (int)resource);
             owner.Log("System.PXIResources.AddHint", fromModel, toModel, use, type, (int)resource);
         }
     }
