@@ -4144,6 +4144,7 @@ namespace MIMOTestPlan
         }
         private void loadState(object sender, EventArgs e)
         {
+            openFileDialog1.Title = "Select state file";
             openFileDialog1.Filter = "xml files (*.xml)|*.xml|All files (*.*)|*.*";
             openFileDialog1.FileName = "";
             openFileDialog1.InitialDirectory = Application.StartupPath;
@@ -4326,6 +4327,8 @@ namespace MIMOTestPlan
             }
             waveforms.Clear();
             sequences.Clear();
+            seqRMSValues.Clear();
+            seqScaleValues.Clear();
         }
         /// <summary>
         /// Each CSV line is name, waveform, repetitions, and optionally a second waveform and its
@@ -4335,9 +4338,11 @@ namespace MIMOTestPlan
         /// </summary>
         public void LoadSequencesFromFile(String filename)
         {
-            // Only the list is cleared. Sequences on the instruments stay until they are removed
+            // Only the lists are cleared. Sequences on the instruments stay until they are removed
             // by name or their catalog is cleared.
             sequences.Clear();
+            seqRMSValues.Clear();
+            seqScaleValues.Clear();
 
             FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read);
 

@@ -146,6 +146,17 @@ namespace MIMOTestPlan.Tests
                 Assert.Equal(new[] { "A 7 ", "S1zeros 1 Step2" }, Steps(vsg, "S1"));
                 Assert.Equal(new[] { "A 3 ", "B 5 ", "S2zeros 1 Step3" }, Steps(vsg, "S2"));
             });
+
+            form.arbScale = 0.7;
+            form.LoadWaveforms(form.M9381, "C", dir + "/", new ArrayList { "u.bin", "u.bin" }, new ArrayList());
+            File.WriteAllLines(Path.Combine(dir, "seq2.csv"), new[] { "T1,C,1", "T2,C,2" });
+            form.LoadSequencesFromFile(Path.Combine(dir, "seq2.csv"));
+            form.updateSequenceListUI();
+            Get<ListBox>("waveformListBox").SelectedIndex = 0;
+            Get<RadioButton>("sequenceRadioButton").Checked = true;
+            Get<ListBox>("sequenceListBox").SelectedIndex = 1;
+            Click("button2");
+            Assert.All(form.M9381.Take(2), vsg => Assert.Equal(0.7, vsg.Modulation.Scale));
             Assert.Empty(boxes);
         }
 
