@@ -2154,35 +2154,36 @@ namespace MIMOTestPlan
                 if (numChannels > 1)
                 {
                     // NumericUpDown throws ArgumentOutOfRangeException when the sum leaves 1 to
-                    // 6000 MHz. For example, channel 2 at 5995 MHz plus 10 would throw.
-                    Freq2MHzControl.Value += (decimal)deltaFreq;
+                    // 6000 MHz, so the sum is held within that range. For example, channel 2 at
+                    // 5995 MHz plus 10 stops at 6000 MHz.
+                    Freq2MHzControl.Value = Math.Max(Freq2MHzControl.Minimum, Math.Min(Freq2MHzControl.Maximum, Freq2MHzControl.Value + (decimal)deltaFreq));
                 }
                 if (numChannels > 2)
                 {
-                    Freq3MHzControl.Value += (decimal)deltaFreq;
+                    Freq3MHzControl.Value = Math.Max(Freq3MHzControl.Minimum, Math.Min(Freq3MHzControl.Maximum, Freq3MHzControl.Value + (decimal)deltaFreq));
                 }
                 if (numChannels > 3)
                 {
-                    Freq4MHzControl.Value += (decimal)deltaFreq;
+                    Freq4MHzControl.Value = Math.Max(Freq4MHzControl.Minimum, Math.Min(Freq4MHzControl.Maximum, Freq4MHzControl.Value + (decimal)deltaFreq));
                 }
             }
             double deltaAmplitude = (double)Amp_dBmControl.Value - mAmplitude;
             // As with frequency, mAmplitude is updated before the other amplitudes change, so
-            // nested calls see zero. The sums must stay within -130 to 19 dBm.
+            // nested calls see zero. The sums are held within -130 to 19 dBm the same way.
             mAmplitude = (double)Amp_dBmControl.Value;
             if (trackAmplitudeChangesCheckBox.Checked)
             {
                 if (numChannels > 1)
                 {
-                    AmpCh2_dBmControl.Value += (decimal)deltaAmplitude;
+                    AmpCh2_dBmControl.Value = Math.Max(AmpCh2_dBmControl.Minimum, Math.Min(AmpCh2_dBmControl.Maximum, AmpCh2_dBmControl.Value + (decimal)deltaAmplitude));
                 }
                 if (numChannels > 2)
                 {
-                    AmpCh3_dBmControl.Value += (decimal)deltaAmplitude;
+                    AmpCh3_dBmControl.Value = Math.Max(AmpCh3_dBmControl.Minimum, Math.Min(AmpCh3_dBmControl.Maximum, AmpCh3_dBmControl.Value + (decimal)deltaAmplitude));
                 }
                 if (numChannels > 3)
                 {
-                    AmpCh4_dBmControl.Value += (decimal)deltaAmplitude;
+                    AmpCh4_dBmControl.Value = Math.Max(AmpCh4_dBmControl.Minimum, Math.Min(AmpCh4_dBmControl.Maximum, AmpCh4_dBmControl.Value + (decimal)deltaAmplitude));
                 }
             }
             // RF pulse support, default on
@@ -2287,9 +2288,9 @@ namespace MIMOTestPlan
             
             testStatusLabel.Text = "Loading User Waveforms";
             openFileDialog1.Filter="Signal Studio files (*.wfm)|*.wfm|WAVEFORM files (*.WAVEFORM)|*.WAVEFORM|All files (*.*)|*.*";
-            // The name is cleared only before channel 1, so cancelling a later dialog reuses the
-            // file picked for the previous channel. Cancelling the first dialog leaves an empty
-            // name, which fails at FileInfo and is shown by the catch below.
+            // The name is cleared before channel 1, and by a cancel on any later dialog, so a
+            // cancelled dialog leaves an empty name, which fails at FileInfo and is shown by the
+            // catch below.
             openFileDialog1.FileName = "";
             openFileDialog1.Title = "Select waveform for Channel 1";
             openFileDialog1.ShowDialog();
@@ -2298,19 +2299,28 @@ namespace MIMOTestPlan
             if (numChannels > 1)
             {
                 openFileDialog1.Title = "Select waveform for Channel 2";
-                openFileDialog1.ShowDialog();
+                if (openFileDialog1.ShowDialog() != DialogResult.OK)
+                {
+                    openFileDialog1.FileName = "";
+                }
                 wfFileChan2Box.Text = openFileDialog1.FileName;
             }
             if (numChannels > 2)
             {
                 openFileDialog1.Title = "Select waveform for Channel 3";
-                openFileDialog1.ShowDialog();
+                if (openFileDialog1.ShowDialog() != DialogResult.OK)
+                {
+                    openFileDialog1.FileName = "";
+                }
                 wfFileChan3Box.Text = openFileDialog1.FileName;
             }
             if (numChannels > 3)
             {
                 openFileDialog1.Title = "Select waveform for Channel 4";
-                openFileDialog1.ShowDialog();
+                if (openFileDialog1.ShowDialog() != DialogResult.OK)
+                {
+                    openFileDialog1.FileName = "";
+                }
                 wfFileChan4Box.Text = openFileDialog1.FileName;
             }
 
@@ -2441,9 +2451,12 @@ namespace MIMOTestPlan
                     playIdx = sequenceListBox.SelectedIndex + 1;            
                     seqName = sequenceListBox.SelectedItem.ToString();
                 }
-                // The waveform list selection is read in both modes. With nothing selected,
-                // SelectedItem is null and the call fails into the catch below.
-                mWaveformHandle = waveformListBox.SelectedItem.ToString();
+                // The waveform list selection is read only in waveform mode. With nothing
+                // selected, SelectedItem is null and the call fails into the catch below.
+                if (continuousRadioButton.Checked)
+                {
+                    mWaveformHandle = waveformListBox.SelectedItem.ToString();
+                }
 
                 if (continuousRadioButton.Checked)
                 {
@@ -3346,7 +3359,8 @@ namespace MIMOTestPlan
                     // get the length of the waveform
                     FileInfo fileInfo1 = new FileInfo(filePath + fileName);
                     long iqFileLength = fileInfo1.Length / 2;
-                    double originalTime = iqFileLength / arbSampleRate;
+                    // Two values make one sample.
+                    double originalTime = iqFileLength / 2 / arbSampleRate;
                     if (originalTime < (timeToLoad + startTime))
                     {
                         Exception exception = new Exception("Waveform shorter than requested time");
@@ -3462,7 +3476,7 @@ namespace MIMOTestPlan
                     // get the length of the waveform
                     FileInfo fileInfo1 = new FileInfo(filePath + fileName);
                     long iqFileLength = fileInfo1.Length / 8;
-                    double originalTime = iqFileLength / arbSampleRate;
+                    double originalTime = iqFileLength / 2 / arbSampleRate;
                     if (originalTime < (timeToLoad + startTime))
                     {
                         Exception exception = new Exception("Waveform shorter than requested time");
@@ -3924,8 +3938,7 @@ namespace MIMOTestPlan
         }
 
         /// <summary>
-        /// Cancelling the dialog passes an empty name. LoadWaveformsFromFile still clears
-        /// everything already loaded before the open fails.
+        /// Cancelling the dialog leaves everything already loaded in place.
         /// </summary>
         private void loadWaveformsFromConfigFileButtonClicked(object sender, EventArgs e)
         {
@@ -3937,7 +3950,10 @@ namespace MIMOTestPlan
             openFileDialog1.FileName = "";
             openFileDialog1.InitialDirectory = Application.StartupPath + "\\Support Files";
             openFileDialog1.Title = "Select waveform config file";
-            openFileDialog1.ShowDialog();
+            if (openFileDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             fileName = openFileDialog1.FileName;
             
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
@@ -3963,7 +3979,10 @@ namespace MIMOTestPlan
             openFileDialog1.FileName = "";
             openFileDialog1.InitialDirectory = Application.StartupPath + "\\Support Files";
             openFileDialog1.Title = "Select sequence config file";
-            openFileDialog1.ShowDialog();
+            if (openFileDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             fileName = openFileDialog1.FileName;
 
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
@@ -4139,8 +4158,10 @@ namespace MIMOTestPlan
         {
             saveFileDialog1.Filter = "xml files (*.xml)|*.xml|All files (*.*)|*.*";
             saveFileDialog1.InitialDirectory = Application.StartupPath;
-            saveFileDialog1.ShowDialog();
-            FormSerialisation.FormSerialisor.Serialise(this, saveFileDialog1.FileName);
+            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+            {
+                FormSerialisation.FormSerialisor.Serialise(this, saveFileDialog1.FileName);
+            }
         }
         private void loadState(object sender, EventArgs e)
         {
@@ -4148,8 +4169,10 @@ namespace MIMOTestPlan
             openFileDialog1.Filter = "xml files (*.xml)|*.xml|All files (*.*)|*.*";
             openFileDialog1.FileName = "";
             openFileDialog1.InitialDirectory = Application.StartupPath;
-            openFileDialog1.ShowDialog();
-            loadGuiState(openFileDialog1.FileName);
+            if (openFileDialog1.ShowDialog() == DialogResult.OK)
+            {
+                loadGuiState(openFileDialog1.FileName);
+            }
         }
         /// <summary>
         /// The selections are cleared first, then Default.xml from the application folder is
@@ -4282,11 +4305,12 @@ namespace MIMOTestPlan
             // Clears every channel's catalog and both lists first, so sequences must be loaded
             // again after this.
             resetAllWaveformsAndSequences();
+            TextReader textReader = null;
             try
             {
                 FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read);
 
-                TextReader textReader = new StreamReader(fileStream);
+                textReader = new StreamReader(fileStream);
                 while (textReader.Peek() > 0)
                 {
                     string value = textReader.ReadLine();
@@ -4313,6 +4337,10 @@ namespace MIMOTestPlan
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                if (textReader != null)
+                {
+                    textReader.Close();
+                }
             }
         }
         /// <summary>

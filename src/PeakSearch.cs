@@ -49,8 +49,8 @@ namespace MIMOTestPlan
                 try
                 {
                     // Scaling by 500/50 adds 10 dB to 10*log10(I^2+Q^2). For example, I=0.1 and
-                    // Q=0 gives 0 dBm.
-                    output[iIndex] = (float)(10.0*Math.Log10(mPwr*500.0/50.0));
+                    // Q=0 gives 0 dBm. A zero point gives -Infinity, which is held at -1000.
+                    output[iIndex] = (float)Math.Max(-1e3, 10.0*Math.Log10(mPwr*500.0/50.0));
                 } catch
                 {
                     output[iIndex] = mPwr > 1.0 ? 1e3f : -1e3f;

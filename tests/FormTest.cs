@@ -49,7 +49,7 @@ namespace MIMOTestPlan.Tests
 
     /// <summary>
     /// Each test gets a new main form with no saved state, the stand-ins' output captured, and
-    /// every message box closed and recorded.
+    /// every message box closed and recorded. Every file dialog is cancelled.
     /// </summary>
     [Collection("form")]
     public abstract class FormTest : IDisposable
@@ -86,6 +86,10 @@ namespace MIMOTestPlan.Tests
             {
                 boxes.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
                 box.Close();
+            }
+            foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm" && f.Visible).ToList())
+            {
+                dialog.Close();
             }
         }
 

@@ -67,6 +67,13 @@ namespace MIMOTestPlan.Tests
             Assert.Equal(5.22e9, form.M9381[0].RF.Frequency);
             Assert.Equal(5.31e9, form.M9381[1].RF.Frequency);
             Assert.All(form.M9381.Take(2), vsg => Assert.Equal(AgM938xOutputPulseModeEnum.AgM938xOutputPulseModeNotPulsed, vsg.RF.OutputPulseMode));
+
+            Get<CheckBox>("trackFrequencyChangesCheckBox").Checked = true;
+            Get<NumericUpDown>("AmpCh2_dBmControl").Value = 10;
+            Get<NumericUpDown>("FreqMHzControl").Value = 5990;
+            Get<NumericUpDown>("Amp_dBmControl").Value = 15;
+            Assert.Equal(new[] { 5.99e9, 6e9 }, form.M9381.Take(2).Select(vsg => vsg.RF.Frequency));
+            Assert.Equal(new[] { 15.0, 19.0 }, form.M9381.Take(2).Select(vsg => vsg.RF.Level));
         }
 
         [Fact]
@@ -101,6 +108,7 @@ namespace MIMOTestPlan.Tests
             Init(2);
             Get<RadioButton>("sequenceRadioButton").Checked = true;
             Get<ListBox>("sequenceListBox").SelectedIndex = 1;
+            Get<ListBox>("waveformListBox").SelectedIndex = -1;
             Click("button2");
 
             Assert.All(form.M9381.Take(2), vsg =>
@@ -127,6 +135,9 @@ namespace MIMOTestPlan.Tests
             Get<CheckBox>("useWaveformFrequenciesCheckBox").Checked = false;
             Get<ListBox>("waveformListBox").SelectedIndex = 0;
             Assert.Equal(5.5e9, form.M9381[0].RF.Frequency);
+
+            Click("loadWaveformConfigFileButton");
+            Assert.Equal(new[] { "A", "B" }, Items("waveformListBox"));
             Assert.Empty(boxes);
         }
 
@@ -140,6 +151,7 @@ namespace MIMOTestPlan.Tests
             Get<TextBox>("sequenceConfigFileTextBox").Text = Path.Combine(dir, "seq.csv");
             Init(2);
 
+            Click("loadSequencesFromConfigFileButton");
             Assert.Equal(new[] { "S1", "S2" }, Items("sequenceListBox"));
             Assert.All(form.M9381.Take(2), vsg =>
             {
@@ -239,6 +251,8 @@ namespace MIMOTestPlan.Tests
             Assert.Equal(-2, Get<NumericUpDown>("Amp_dBmControl").Value);
             Assert.True(Get<CheckBox>("pulseBlankingEnableCheckBox").Checked);
             Assert.All(form.M9381.Take(2), vsg => Assert.Equal(5.2e9, vsg.RF.Frequency));
+            Click("saveStateButton");
+            Click("loadStateButton");
             Assert.Empty(boxes);
 
             Call("loadGuiState", Path.Combine(dir, "missing.xml"));
