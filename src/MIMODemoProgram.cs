@@ -2133,6 +2133,14 @@ namespace MIMOTestPlan
             readGuiControls();
         }
         /// <summary>
+        /// NumericUpDown throws ArgumentOutOfRangeException for a value outside its Minimum and
+        /// Maximum, so the shifted value is held at the nearer limit.
+        /// </summary>
+        private static decimal shiftWithinRange(NumericUpDown control, double delta)
+        {
+            return Math.Max(control.Minimum, Math.Min(control.Maximum, control.Value + (decimal)delta));
+        }
+        /// <summary>
         /// Sends every RF setting from the form to each active channel and applies it. Playback is
         /// stopped first, so a running waveform has to be started again afterwards. Before init
         /// numChannels is 0, so the channel loops are skipped and only mFrequency and mAmplitude
@@ -2153,37 +2161,35 @@ namespace MIMOTestPlan
             {
                 if (numChannels > 1)
                 {
-                    // NumericUpDown throws ArgumentOutOfRangeException when the sum leaves 1 to
-                    // 6000 MHz, so the sum is held within that range. For example, channel 2 at
-                    // 5995 MHz plus 10 stops at 6000 MHz.
-                    Freq2MHzControl.Value = Math.Max(Freq2MHzControl.Minimum, Math.Min(Freq2MHzControl.Maximum, Freq2MHzControl.Value + (decimal)deltaFreq));
+                    // For example, channel 2 at 5995 MHz plus 10 stops at 6000 MHz.
+                    Freq2MHzControl.Value = shiftWithinRange(Freq2MHzControl, deltaFreq);
                 }
                 if (numChannels > 2)
                 {
-                    Freq3MHzControl.Value = Math.Max(Freq3MHzControl.Minimum, Math.Min(Freq3MHzControl.Maximum, Freq3MHzControl.Value + (decimal)deltaFreq));
+                    Freq3MHzControl.Value = shiftWithinRange(Freq3MHzControl, deltaFreq);
                 }
                 if (numChannels > 3)
                 {
-                    Freq4MHzControl.Value = Math.Max(Freq4MHzControl.Minimum, Math.Min(Freq4MHzControl.Maximum, Freq4MHzControl.Value + (decimal)deltaFreq));
+                    Freq4MHzControl.Value = shiftWithinRange(Freq4MHzControl, deltaFreq);
                 }
             }
             double deltaAmplitude = (double)Amp_dBmControl.Value - mAmplitude;
             // As with frequency, mAmplitude is updated before the other amplitudes change, so
-            // nested calls see zero. The sums are held within -130 to 19 dBm the same way.
+            // nested calls see zero. The sums are held within -130 to 19 dBm.
             mAmplitude = (double)Amp_dBmControl.Value;
             if (trackAmplitudeChangesCheckBox.Checked)
             {
                 if (numChannels > 1)
                 {
-                    AmpCh2_dBmControl.Value = Math.Max(AmpCh2_dBmControl.Minimum, Math.Min(AmpCh2_dBmControl.Maximum, AmpCh2_dBmControl.Value + (decimal)deltaAmplitude));
+                    AmpCh2_dBmControl.Value = shiftWithinRange(AmpCh2_dBmControl, deltaAmplitude);
                 }
                 if (numChannels > 2)
                 {
-                    AmpCh3_dBmControl.Value = Math.Max(AmpCh3_dBmControl.Minimum, Math.Min(AmpCh3_dBmControl.Maximum, AmpCh3_dBmControl.Value + (decimal)deltaAmplitude));
+                    AmpCh3_dBmControl.Value = shiftWithinRange(AmpCh3_dBmControl, deltaAmplitude);
                 }
                 if (numChannels > 3)
                 {
-                    AmpCh4_dBmControl.Value = Math.Max(AmpCh4_dBmControl.Minimum, Math.Min(AmpCh4_dBmControl.Maximum, AmpCh4_dBmControl.Value + (decimal)deltaAmplitude));
+                    AmpCh4_dBmControl.Value = shiftWithinRange(AmpCh4_dBmControl, deltaAmplitude);
                 }
             }
             // RF pulse support, default on
@@ -2451,15 +2457,12 @@ namespace MIMOTestPlan
                     playIdx = sequenceListBox.SelectedIndex + 1;            
                     seqName = sequenceListBox.SelectedItem.ToString();
                 }
-                // The waveform list selection is read only in waveform mode. With nothing
-                // selected, SelectedItem is null and the call fails into the catch below.
-                if (continuousRadioButton.Checked)
-                {
-                    mWaveformHandle = waveformListBox.SelectedItem.ToString();
-                }
 
                 if (continuousRadioButton.Checked)
                 {
+                    // The waveform list selection is read only in waveform mode. With nothing
+                    // selected, SelectedItem is null and the call fails into the catch below.
+                    mWaveformHandle = waveformListBox.SelectedItem.ToString();
                     zerosHandle = "zeros";
                 }
                 else
