@@ -132,7 +132,7 @@ namespace MIMOTestPlan
         private System.Windows.Forms.Label label19;
         private System.Windows.Forms.TextBox wfFileChan2Box;
         private System.Windows.Forms.Button loadWaveformButton;
-        private System.Windows.Forms.Button button2;
+        private System.Windows.Forms.Button playWaveformButton;
         private System.Windows.Forms.GroupBox groupBox2;
         private System.Windows.Forms.RadioButton sequenceRadioButton;
         private System.Windows.Forms.RadioButton continuousRadioButton;
@@ -169,7 +169,7 @@ namespace MIMOTestPlan
         private System.Windows.Forms.Label label28;
         private System.Windows.Forms.TextBox resultsBox;
         private System.Windows.Forms.CheckBox vsaDisplayEnableCheckBox;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button measureButton;
         private System.Windows.Forms.TabPage hwConfigPage;
         private System.Windows.Forms.Label label29;
         private System.Windows.Forms.CheckBox useVSACheckBox;
@@ -359,12 +359,12 @@ namespace MIMOTestPlan
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.sequenceRadioButton = new System.Windows.Forms.RadioButton();
             this.continuousRadioButton = new System.Windows.Forms.RadioButton();
-            this.button2 = new System.Windows.Forms.Button();
+            this.playWaveformButton = new System.Windows.Forms.Button();
             this.measurementPage = new System.Windows.Forms.TabPage();
             this.label28 = new System.Windows.Forms.Label();
             this.resultsBox = new System.Windows.Forms.TextBox();
             this.vsaDisplayEnableCheckBox = new System.Windows.Forms.CheckBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.measureButton = new System.Windows.Forms.Button();
             this.hwConfigPage = new System.Windows.Forms.TabPage();
             this.label20 = new System.Windows.Forms.Label();
             this.maxVSGChannelsControl = new System.Windows.Forms.NumericUpDown();
@@ -977,7 +977,7 @@ namespace MIMOTestPlan
             this.wfFileChan2Box.Name = "wfFileChan2Box";
             this.wfFileChan2Box.Size = new System.Drawing.Size(307, 16);
             this.wfFileChan2Box.TabIndex = 63;
-            this.wfFileChan2Box.TextChanged += new System.EventHandler(this.wfFileChan1Box_TextChanged);
+            this.wfFileChan2Box.TextChanged += new System.EventHandler(this.wfFileChan2Box_TextChanged);
             // 
             // loadWaveformButton
             // 
@@ -1507,15 +1507,15 @@ namespace MIMOTestPlan
             this.continuousRadioButton.UseVisualStyleBackColor = true;
             this.continuousRadioButton.CheckedChanged += new System.EventHandler(this.playbackModeChanged);
             // 
-            // button2
+            // playWaveformButton
             // 
-            this.button2.Location = new System.Drawing.Point(697, 431);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(124, 23);
-            this.button2.TabIndex = 99;
-            this.button2.Text = "Play Waveform";
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.playWaveformButtonClicked);
+            this.playWaveformButton.Location = new System.Drawing.Point(697, 431);
+            this.playWaveformButton.Name = "playWaveformButton";
+            this.playWaveformButton.Size = new System.Drawing.Size(124, 23);
+            this.playWaveformButton.TabIndex = 99;
+            this.playWaveformButton.Text = "Play Waveform";
+            this.playWaveformButton.UseVisualStyleBackColor = true;
+            this.playWaveformButton.Click += new System.EventHandler(this.playWaveformButtonClicked);
             // 
             // measurementPage
             // 
@@ -1560,18 +1560,18 @@ namespace MIMOTestPlan
             this.vsaDisplayEnableCheckBox.TabIndex = 3;
             this.vsaDisplayEnableCheckBox.Text = "Enable 89600 VSA Display";
             this.vsaDisplayEnableCheckBox.UseVisualStyleBackColor = true;
-            this.vsaDisplayEnableCheckBox.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.vsaDisplayEnableCheckBox.CheckedChanged += new System.EventHandler(this.vsaDisplayEnableCheckBox_CheckedChanged);
             // 
-            // button1
+            // measureButton
             // 
-            this.button1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.button1.Location = new System.Drawing.Point(697, 620);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(109, 21);
-            this.button1.TabIndex = 0;
-            this.button1.Text = "Measure";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.measureButton_Click);
+            this.measureButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.measureButton.Location = new System.Drawing.Point(697, 620);
+            this.measureButton.Name = "measureButton";
+            this.measureButton.Size = new System.Drawing.Size(109, 21);
+            this.measureButton.TabIndex = 0;
+            this.measureButton.Text = "Measure";
+            this.measureButton.UseVisualStyleBackColor = true;
+            this.measureButton.Click += new System.EventHandler(this.measureButton_Click);
             // 
             // hwConfigPage
             // 
@@ -1757,9 +1757,9 @@ namespace MIMOTestPlan
             this.Controls.Add(this.label30);
             this.Controls.Add(this.waveformListBox);
             this.Controls.Add(this.label18);
-            this.Controls.Add(this.button2);
+            this.Controls.Add(this.playWaveformButton);
             this.Controls.Add(this.tabControl1);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.measureButton);
             this.Controls.Add(this.vsaChassisEnableCheckBox);
             this.Controls.Add(this.statusStrip1);
             this.Controls.Add(this.chassisVSAResourceStringBox);
@@ -1780,7 +1780,7 @@ namespace MIMOTestPlan
             this.Controls.Add(this.chassisResourceStringBox);
             this.Name = "MIMODemoProgram";
             this.Text = "MIMO M9381A Demo Tool";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_Close);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MIMODemoProgram_FormClosing);
             this.statusStrip1.ResumeLayout(false);
             this.statusStrip1.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.numChannelsControl)).EndInit();
@@ -2093,7 +2093,7 @@ namespace MIMOTestPlan
         /// Writes the form state to the per-user file that the constructor reads back, then closes
         /// the hardware.
         /// </summary>
-        private void Form1_Close(object sender, System.Windows.Forms.FormClosingEventArgs e)
+        private void MIMODemoProgram_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
             testStatusLabel.Text = "Closing Hardware";
             this.Refresh();
@@ -3556,7 +3556,7 @@ namespace MIMOTestPlan
 		
 		}
 
-        private void wfFileChan1Box_TextChanged(object sender, EventArgs e)
+        private void wfFileChan2Box_TextChanged(object sender, EventArgs e)
         {
 
         }
@@ -3845,7 +3845,7 @@ namespace MIMOTestPlan
                 vsa.IsVisible = enableDisplay;
             }
         }
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void vsaDisplayEnableCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             enableDisplay(vsaDisplayEnableCheckBox.Checked);
         }

@@ -81,12 +81,12 @@ namespace MIMOTestPlan.Tests
         {
             Init(2);
             Get<CheckBox>("RfEnableControl").Checked = false;
-            Click("button2");
+            Click("playWaveformButton");
             Assert.All(form.M9381.Take(2), vsg => Assert.Null(vsg.Modulation.Playing));
 
             Get<CheckBox>("RfEnableControl").Checked = true;
             output.GetStringBuilder().Clear();
-            Click("button2");
+            Click("playWaveformButton");
 
             string[] lines = output.ToString().Split('\n');
             int trigger = Array.FindIndex(lines, line => line.Contains("GenerateTrigger"));
@@ -109,7 +109,7 @@ namespace MIMOTestPlan.Tests
             Get<RadioButton>("sequenceRadioButton").Checked = true;
             Get<ListBox>("sequenceListBox").SelectedIndex = 1;
             Get<ListBox>("waveformListBox").SelectedIndex = -1;
-            Click("button2");
+            Click("playWaveformButton");
 
             Assert.All(form.M9381.Take(2), vsg =>
             {
@@ -167,7 +167,7 @@ namespace MIMOTestPlan.Tests
             Get<ListBox>("waveformListBox").SelectedIndex = 0;
             Get<RadioButton>("sequenceRadioButton").Checked = true;
             Get<ListBox>("sequenceListBox").SelectedIndex = 1;
-            Click("button2");
+            Click("playWaveformButton");
             Assert.All(form.M9381.Take(2), vsg => Assert.Equal(0.7, vsg.Modulation.Scale));
             Assert.Empty(boxes);
         }
@@ -212,14 +212,14 @@ namespace MIMOTestPlan.Tests
             Get<CheckBox>("useVSACheckBox").Checked = true;
             Init(3);
             Agilent.SA.Vsa.Application vsa = ApplicationFactory.Create();
-            Click("button1");
+            Click("measureButton");
 
             Assert.Contains("RMS EVM     -32.04 dB", Get<TextBox>("resultsBox").Text);
             Assert.Contains("EVM speed:  Elapsed Time:", Get<TextBox>("resultsBox").Text);
             Assert.Equal(5.2e9, vsa.Measurements.SelectedItem.Frequency.Channels[2].Center);
 
             Environment.SetEnvironmentVariable("VSA_EVM_PERCENT", null);
-            Click("button1");
+            Click("measureButton");
             Assert.Contains("No measurement data", Assert.Single(boxes));
 
             Get<CheckBox>("vsaDisplayEnableCheckBox").Checked = false;
