@@ -2016,10 +2016,10 @@ namespace MIMOTestPlan
                 {
                     // Waveforms are loaded before sequences because loading waveforms clears the
                     // catalogs and the sequences refer to loaded waveforms.
-                    LoadWaveformsFromFile(waveformConfigFileTextBox.Text.ToString());
+                    LoadWaveformsFromFile(waveformConfigFileTextBox.Text);
                     if (sequenceConfigFileTextBox.Text.Length != 0)
                     {
-                        LoadSequencesFromFile(sequenceConfigFileTextBox.Text.ToString());
+                        LoadSequencesFromFile(sequenceConfigFileTextBox.Text);
                     }
                     updateWaveformListUI();
                     updateSequenceListUI();
@@ -2207,7 +2207,7 @@ namespace MIMOTestPlan
             {
                 // The 1 GHz default is never sent, because numChannels is at most 4 and every
                 // index from 0 to 3 has a case.
-                double freq = (double)1.0e9;
+                double freq = 1.0e9;
                 switch (chanIdx)
                 {
                     case 0:
@@ -2363,19 +2363,15 @@ namespace MIMOTestPlan
                     switch (chanIdx)
                     {
                         case 0:
-                            string fileDir = fileInfo1.DirectoryName;
                             filename = fileInfo1.Name;
                             break;
                         case 1:
-                            string fileDir2 = fileInfo2.DirectoryName;
                             filename = fileInfo2.Name;
                             break;
                         case 2:
-                            string fileDir3 = fileInfo3.DirectoryName;
                             filename = fileInfo3.Name;
                             break;
                         case 3:
-                            string fileDir4 = fileInfo4.DirectoryName;
                             filename = fileInfo4.Name;
                             break;
                     }
@@ -2384,13 +2380,13 @@ namespace MIMOTestPlan
                 // No frequencies are stored, so selecting this waveform later does not change the
                 // frequency controls.
                 ArrayList freqs = new ArrayList();
-                LoadWaveforms(M9381, newWaveformNameTextBox.Text.ToString(), fileInfo1.DirectoryName + "\\", fileNames, freqs);
+                LoadWaveforms(M9381, newWaveformNameTextBox.Text, fileInfo1.DirectoryName + "\\", fileNames, freqs);
 
                 if (ModEnableControl.Checked)
                 {
                     playWaveform();
                 }
-                testStatusLabel.Text = "Waveform " + newWaveformNameTextBox.Text.ToString() + " Loaded chan 1: " + fileInfo1.Name;
+                testStatusLabel.Text = "Waveform " + newWaveformNameTextBox.Text + " Loaded chan 1: " + fileInfo1.Name;
                 if (numChannels > 1)
                 {
                     testStatusLabel.Text += " chan 2: " + fileInfo2.Name;
@@ -2592,13 +2588,10 @@ namespace MIMOTestPlan
         {
             double[] zeros = { 0, 0, 0, 0, 0, 0, 0, 0, 0 };
 
-            double[] zerosArray;
-            zerosArray = zeros;
-
             // Cannot create a sequence while playing ARB
             vsg.Modulation.IQ.RemoveArb(wfName);
 
-            vsg.Modulation.IQ.UploadArbDoubles(wfName, ref zerosArray, sampleRate, rmsValue, 1);
+            vsg.Modulation.IQ.UploadArbDoubles(wfName, ref zeros, sampleRate, rmsValue, 1);
         }
         /// <summary>
         /// Finds the chassis, sources and reference, and records their trigger lines and addresses.
@@ -3027,10 +3020,9 @@ namespace MIMOTestPlan
 
                         // read in the complex samples
                         double[] complexSamples = new double[iqFileLength];
-                        byte[] temp2 = new byte[2];
                         for (int m = 0; m < iqFileLength; m++)
                         {
-                            temp2 = reader2.ReadBytes(2);
+                            byte[] temp2 = reader2.ReadBytes(2);
                             // The file holds big-endian 16-bit values. Reversing each pair
                             // converts it for BitConverter on a little-endian host.
                             Array.Reverse(temp2);
@@ -3069,10 +3061,9 @@ namespace MIMOTestPlan
                         // big-endian double at bytes 50 to 57, the pulse marker byte is at 62, the
                         // ALC marker byte at 64, the RMS double at 73 to 80 and the scale float at
                         // 81 to 84.
-                        byte[] temp = new byte[8];
-                        temp = reader3.ReadBytes(8);
+                        byte[] temp = reader3.ReadBytes(8);
                         Array.Reverse(temp);
-                        arbSampleRate = Convert.ToDouble(BitConverter.ToDouble(temp, 0));
+                        arbSampleRate = BitConverter.ToDouble(temp, 0);
                         // A negative sample rate falls back to 125 MHz.
                         if (arbSampleRate < 0) { arbSampleRate = 125000000; }
 
@@ -3083,7 +3074,7 @@ namespace MIMOTestPlan
                         }
                         Byte inByte = reader3.ReadByte();
                         // Bytes 1 to 4 select markers 1 to 4. Any other value means no marker.
-                        switch ((int)inByte)
+                        switch (inByte)
                         {
                             case (1):
                                 rfMarker = AgM938xMarkerEnum.AgM938xMarker1;
@@ -3104,7 +3095,7 @@ namespace MIMOTestPlan
                         // read in marker 2
                         reader3.ReadByte();
                         inByte = reader3.ReadByte();
-                        switch ((int)inByte)
+                        switch (inByte)
                         {
                             case (1):
                                 alcMarker = AgM938xMarkerEnum.AgM938xMarker1;
@@ -3131,15 +3122,14 @@ namespace MIMOTestPlan
                         temp = reader3.ReadBytes(8);
                         Array.Reverse(temp);
                         // The stored value is turned into dB: 0.5 gives 6.02 and 1.0 gives 0.
-                        arbRmsValue = -20 * Math.Log10(Convert.ToDouble(BitConverter.ToDouble(temp, 0)));
+                        arbRmsValue = -20 * Math.Log10(BitConverter.ToDouble(temp, 0));
 
                         //read in scalefactor
-                        byte[] temp4 = new byte[4];
-                        temp4 = reader3.ReadBytes(4);
+                        byte[] temp4 = reader3.ReadBytes(4);
                         Array.Reverse(temp4);
                         // The scale is stored as a percentage, so 70 becomes 0.7. A negative value
                         // falls back to 0.9.
-                        arbScale = Convert.ToSingle(BitConverter.ToSingle(temp4, 0) / 100);
+                        arbScale = BitConverter.ToSingle(temp4, 0) / 100;
                         if (arbScale < 0) { arbScale = 0.9; }
 
                         reader3.Close();
@@ -3274,8 +3264,7 @@ namespace MIMOTestPlan
             {
                 if (fileName.Contains(".wfm") || fileName.Contains(".SECUREWAVE"))
                 {
-                    Exception exception = new Exception("Can not load short version of Signal Studio Waveform");
-                    throw exception;
+                    throw new Exception("Can not load short version of Signal Studio Waveform");
                 }
                 else if (fileName.Contains(".WAVEFORM"))
                 {
@@ -3290,10 +3279,9 @@ namespace MIMOTestPlan
                     {
                         reader3.ReadByte();
                     }
-                    byte[] temp = new byte[8];
-                    temp = reader3.ReadBytes(8);
+                    byte[] temp = reader3.ReadBytes(8);
                     Array.Reverse(temp);
-                    arbSampleRate = Convert.ToDouble(BitConverter.ToDouble(temp, 0));
+                    arbSampleRate = BitConverter.ToDouble(temp, 0);
 
                     // read in marker 1
                     for (int h = 0; h < 4; h++)
@@ -3301,7 +3289,7 @@ namespace MIMOTestPlan
                         reader3.ReadByte();
                     }
                     Byte inByte = reader3.ReadByte();
-                    switch ((int)inByte)
+                    switch (inByte)
                     {
                         case (1):
                             rfMarker = AgM938xMarkerEnum.AgM938xMarker1;
@@ -3322,7 +3310,7 @@ namespace MIMOTestPlan
                     // read in marker 2
                     reader3.ReadByte();
                     inByte = reader3.ReadByte();
-                    switch ((int)inByte)
+                    switch (inByte)
                     {
                         case (1):
                             alcMarker = AgM938xMarkerEnum.AgM938xMarker1;
@@ -3348,13 +3336,12 @@ namespace MIMOTestPlan
                     }
                     temp = reader3.ReadBytes(8);
                     Array.Reverse(temp);
-                    arbRmsValue = -20 * Math.Log10(Convert.ToDouble(BitConverter.ToDouble(temp, 0)));
+                    arbRmsValue = -20 * Math.Log10(BitConverter.ToDouble(temp, 0));
 
                     //read in scalefactor
-                    byte[] temp4 = new byte[4];
-                    temp4 = reader3.ReadBytes(4);
+                    byte[] temp4 = reader3.ReadBytes(4);
                     Array.Reverse(temp4);
-                    arbScale = Convert.ToSingle(BitConverter.ToSingle(temp4, 0) / 100);
+                    arbScale = BitConverter.ToSingle(temp4, 0) / 100;
 
                     reader3.Close();
                     stream3.Close();
@@ -3366,8 +3353,7 @@ namespace MIMOTestPlan
                     double originalTime = iqFileLength / 2 / arbSampleRate;
                     if (originalTime < (timeToLoad + startTime))
                     {
-                        Exception exception = new Exception("Waveform shorter than requested time");
-                        throw exception;
+                        throw new Exception("Waveform shorter than requested time");
                     }
                     // There are two values per sample, so 10 µs at 100 MHz gives 2000 values and
                     // 1000 marker bytes. The cast truncates.
@@ -3384,10 +3370,9 @@ namespace MIMOTestPlan
                     {
                         reader2.ReadBytes(2);
                     }
-                    byte[] temp5 = new byte[2];
                     for (int m = 0; m < iqFileLength; m++)
                     {
-                        temp5 = reader2.ReadBytes(2);
+                        byte[] temp5 = reader2.ReadBytes(2);
                         Array.Reverse(temp5);
                         complexSamples[m] = (double)BitConverter.ToInt16(temp5, 0) / 32768;
                     }
@@ -3482,8 +3467,7 @@ namespace MIMOTestPlan
                     double originalTime = iqFileLength / 2 / arbSampleRate;
                     if (originalTime < (timeToLoad + startTime))
                     {
-                        Exception exception = new Exception("Waveform shorter than requested time");
-                        throw exception;
+                        throw new Exception("Waveform shorter than requested time");
                     }
                     iqFileLength = (int)(timeToLoad * arbSampleRate * 2);
                     int startIndex = (int)(startTime * arbSampleRate * 2);
@@ -3910,7 +3894,7 @@ namespace MIMOTestPlan
             }
             catch (Exception ex)
             {
-                MessageBox.Show("Error creating custom sequence: " + ex.Message.ToString());
+                MessageBox.Show("Error creating custom sequence: " + ex.Message);
             }
         }
 
@@ -3968,7 +3952,7 @@ namespace MIMOTestPlan
             sequenceConfigFileTextBox.Text = "";
             System.Windows.Forms.Cursor.Current = Cursors.Default;
             testStatusLabel.Text = "Finished loading waveforms";
-            waveformConfigFileTextBox.Text = fileName.ToString();
+            waveformConfigFileTextBox.Text = fileName;
             this.Refresh();
         }
 
@@ -3996,7 +3980,7 @@ namespace MIMOTestPlan
             updateSequenceListUI();
             System.Windows.Forms.Cursor.Current = Cursors.Default;
             testStatusLabel.Text = "Finished loading waveforms";
-            sequenceConfigFileTextBox.Text = fileName.ToString();
+            sequenceConfigFileTextBox.Text = fileName;
             this.Refresh();
         }
 
