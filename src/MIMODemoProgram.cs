@@ -3033,8 +3033,8 @@ namespace MIMOTestPlan
                         reader2.Close();
                         stream2.Close();
 
-                        String name_2 = fileName.Replace(".WAVEFORM", ".MARKERS");
-                        FileStream stream = new FileStream(filePath + name_2, FileMode.Open);
+                        String markersName = fileName.Replace(".WAVEFORM", ".MARKERS");
+                        FileStream stream = new FileStream(filePath + markersName, FileMode.Open);
                         BinaryReader reader = new BinaryReader(stream);
 
                         // read in the markers
@@ -3048,8 +3048,8 @@ namespace MIMOTestPlan
                         stream.Close();
 
                         //get parameters from the header file
-                        String name = fileName.Replace(".WAVEFORM", ".HEADER");
-                        FileStream stream3 = new FileStream(filePath + name, FileMode.Open);
+                        String headerName = fileName.Replace(".WAVEFORM", ".HEADER");
+                        FileStream stream3 = new FileStream(filePath + headerName, FileMode.Open);
                         BinaryReader reader3 = new BinaryReader(stream3);
 
                         // read in the sample rate
@@ -3164,8 +3164,8 @@ namespace MIMOTestPlan
                         reader2.Close();
                         stream2.Close();
 
-                        String name_2 = fileName.Replace(".bin", ".MARKERS");
-                        FileStream stream = new FileStream(filePath + name_2, FileMode.Open);
+                        String markersName = fileName.Replace(".bin", ".MARKERS");
+                        FileStream stream = new FileStream(filePath + markersName, FileMode.Open);
                         BinaryReader reader = new BinaryReader(stream);
 
                         // read in the markers
@@ -3178,8 +3178,8 @@ namespace MIMOTestPlan
                         stream.Close();
 
                         //get parameters from the header file
-                        String name = fileName.Replace(".bin", ".ReadMe");
-                        System.IO.FileStream fileStream = new System.IO.FileStream(filePath + name, System.IO.FileMode.Open);
+                        String headerName = fileName.Replace(".bin", ".ReadMe");
+                        System.IO.FileStream fileStream = new System.IO.FileStream(filePath + headerName, System.IO.FileMode.Open);
                         System.IO.TextReader textReader = new System.IO.StreamReader(fileStream);
                         // The .ReadMe file is read by line position: sample rate in Hz, RMS in dB,
                         // pulse marker, then ALC hold marker. Each label prefix is stripped before
@@ -3270,8 +3270,8 @@ namespace MIMOTestPlan
                 {
                     AgM938xMarkerEnum rfMarker;
                     AgM938xMarkerEnum alcMarker;
-                    String name = fileName.Replace(".WAVEFORM", ".HEADER");
-                    FileStream stream3 = new FileStream(filePath + name, FileMode.Open);
+                    String headerName = fileName.Replace(".WAVEFORM", ".HEADER");
+                    FileStream stream3 = new FileStream(filePath + headerName, FileMode.Open);
                     BinaryReader reader3 = new BinaryReader(stream3);
 
                     // read in the sample rate
@@ -3379,8 +3379,8 @@ namespace MIMOTestPlan
                     reader2.Close();
                     stream2.Close();
 
-                    String name_2 = fileName.Replace(".WAVEFORM", ".MARKERS");
-                    FileStream stream = new FileStream(filePath + name_2, FileMode.Open);
+                    String markersName = fileName.Replace(".WAVEFORM", ".MARKERS");
+                    FileStream stream = new FileStream(filePath + markersName, FileMode.Open);
                     BinaryReader reader = new BinaryReader(stream);
 
                     // read in the markers
@@ -3408,8 +3408,8 @@ namespace MIMOTestPlan
                     AgM938xMarkerEnum alcMarker;
 
                     //get parameters from the header file
-                    String name = fileName.Replace(".bin", ".ReadMe");
-                    System.IO.FileStream fileStream = new System.IO.FileStream(filePath + name, System.IO.FileMode.Open);
+                    String headerName = fileName.Replace(".bin", ".ReadMe");
+                    System.IO.FileStream fileStream = new System.IO.FileStream(filePath + headerName, System.IO.FileMode.Open);
                     System.IO.TextReader textReader = new System.IO.StreamReader(fileStream);
                     string value = textReader.ReadLine();
                     arbSampleRate = Convert.ToDouble(value.Replace("Sample Rate (Hz):", "").TrimStart(" ".ToCharArray()));
@@ -3487,8 +3487,8 @@ namespace MIMOTestPlan
                     reader2.Close();
                     stream2.Close();
 
-                    String name_2 = fileName.Replace(".bin", ".MARKERS");
-                    FileStream stream = new FileStream(filePath + name_2, FileMode.Open);
+                    String markersName = fileName.Replace(".bin", ".MARKERS");
+                    FileStream stream = new FileStream(filePath + markersName, FileMode.Open);
                     BinaryReader reader = new BinaryReader(stream);
 
                     // read in the markers
