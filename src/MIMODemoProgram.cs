@@ -16,8 +16,8 @@ namespace MIMOTestPlan
 {
 	/// <summary>
 	/// Main form. It holds one driver session per active VSG channel (up to four), one for the
-	/// reference and optionally the VSA application. numChannels, set at init, bounds every channel
-	/// loop.
+	/// reference and optionally the VSA application. numChannels, set at init and 0 after close, bounds
+	/// every channel loop.
 	/// </summary>
 	public class MIMODemoProgram : System.Windows.Forms.Form
 	{
@@ -2143,8 +2143,8 @@ namespace MIMOTestPlan
         /// <summary>
         /// Sends every RF setting from the form to each active channel and applies it. Playback is
         /// stopped first, so a running waveform has to be started again afterwards. Before init
-        /// numChannels is 0, so the channel loops are skipped and only mFrequency and mAmplitude
-        /// change.
+        /// and after close numChannels is 0, so the channel loops are skipped and only mFrequency
+        /// and mAmplitude change.
         /// </summary>
         private void readGuiControls()
         {
@@ -2848,7 +2848,7 @@ namespace MIMOTestPlan
         /// <summary>
         /// Closes and drops only sessions that exist and are initialized; channels beyond
         /// numChannels are not touched. The VSA title is always cleared, but the application is
-        /// quit only if this program started it.
+        /// quit only if this program started it. numChannels then goes back to 0, as before init.
         /// </summary>
         public void closePxiHardware()
         {
@@ -2876,6 +2876,7 @@ namespace MIMOTestPlan
                     }
                 }
                 mInitComplete = false;
+                numChannels = 0;
             }
             catch (Exception ex)
             {

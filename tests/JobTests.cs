@@ -278,7 +278,9 @@ namespace MIMOTestPlan.Tests
             Init(2);
             IAgM938xEx[] channels = form.M9381.Take(2).ToArray();
             IAgM9300Ex reference = form.M9300;
+            Get<NumericUpDown>("FreqMHzControl").Value = 3000;
             Click("closeButton");
+            Click("loadDefaultSettingsButton");
 
             Assert.All(channels, vsg => Assert.False(vsg.Initialized));
             Assert.False(reference.Initialized);
@@ -288,6 +290,7 @@ namespace MIMOTestPlan.Tests
             Assert.False(Get<NumericUpDown>("FreqMHzControl").Enabled);
             Assert.True(Get<NumericUpDown>("maxVSGChannelsControl").Enabled);
             Assert.Equal(2, Items("waveformListBox").Length);
+            Assert.Equal(5200, Get<NumericUpDown>("FreqMHzControl").Value);
             Assert.Empty(boxes);
         }
     }
